@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+// The engine stand-in is one static world: the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A new start of the program for each test, and frames run by game time.</summary>
+static class Dunia {
+	public static List<string> log = new List<string>();
+
+	public static void mulai() {
+		Engine.Reset();
+		log.Clear();
+		Engine.report = log.Add;
+		foreach (string f in Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories)) File.Delete(f);
+		programBaru();
+		Katalog_Base.buildSaveStructure = true;
+		Katalog_Base.doUpdateNews = true;
+		Katalog_Base.newsUpdate = false;
+		Katalog_Base.showTipsDialog = true;
+		Katalog_Base.conProblem = null;
+		Katalog_GameSaveLoad._StoreAppData = null;
+		KatalogPrefab.showKatalog = false;
+		TipsDialog.isDestroy = false;
+	}
+
+	/// <summary>The singletons are made anew, as when the program starts again.</summary>
+	public static void programBaru() {
+		foreach (Type t in new[] { typeof(SaveValue), typeof(GlobalInstance) }) {
+			t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+	}
+
+	public static void jalan(float detik) {
+		for (int i = 0; i < detik / Engine.frameTime; i++) Engine.Step();
+	}
+}
