@@ -34,6 +34,8 @@ public class Logo_script : MonoBehaviour {
 			DontDestroyOnLoad(addLeft);
 			DontDestroyOnLoad(addRight);
 		}
+
+		getStarted();
 	}
 	
 	// Update is called once per frame
@@ -51,6 +53,7 @@ public class Logo_script : MonoBehaviour {
 		// Moving the faded cover to x -3000 puts it off screen, so it no longer sits over the
 		// logo.
 		blur.transform.position = new Vector3(-3000,0,500);
+		nextScreen();
     }
 
     private void nextScreen()

@@ -7,7 +7,7 @@ using UnityEngine;
 // The engine stand-in is one static world: the tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>A new start of the program for each test, and frames run by game time.</summary>
+/// <summary>A new start of the program for each test.</summary>
 static class Dunia {
 	public static List<string> log = new List<string>();
 
@@ -32,9 +32,5 @@ static class Dunia {
 		foreach (Type t in new[] { typeof(SaveValue), typeof(GlobalInstance) }) {
 			t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		}
-	}
-
-	public static void jalan(float detik) {
-		for (int i = 0; i < detik / Engine.frameTime; i++) Engine.Step();
 	}
 }

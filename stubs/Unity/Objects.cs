@@ -47,8 +47,8 @@ namespace UnityEngine {
 
 		public GameObject gameObject { get { return this; } }
 		public bool active { get { return activeSelf; } }
-		internal bool activeInHierarchy { get { return activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); } }
-		internal string path { get { return transform.parent is null ? name : transform.parent.gameObject.path + "/" + name; } }
+		public bool activeInHierarchy { get { return activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); } }
+		public string path { get { return transform.parent is null ? name : transform.parent.gameObject.path + "/" + name; } }
 
 		public void SetActiveRecursively(bool state) {
 			activeSelf = state;
