@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using Xunit;
 
 // The engine stand-in is one static world: the tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -32,5 +33,17 @@ static class Dunia {
 		foreach (Type t in new[] { typeof(SaveValue), typeof(GlobalInstance) }) {
 			t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		}
+	}
+
+	/// <summary>The program started and run through both logos to the main menu.</summary>
+	public static void sampaiMenu() {
+		mulai();
+		Adegan.pasang();
+		Adegan.jalan(16);
+	}
+
+	public static void klik(string nama, float detik = 1) {
+		Assert.True(UIManager.instance.Tap(Adegan.cari<UIButton>(nama)));
+		Adegan.jalan(detik);
 	}
 }
