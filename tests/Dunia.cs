@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -11,6 +14,8 @@ using Xunit;
 /// <summary>A new start of the program for each test.</summary>
 static class Dunia {
 	public static List<string> log = new List<string>();
+	public static readonly string sample = Path.GetFullPath(AppContext.BaseDirectory + "../../../../stubs/CatalogServer/sample");
+	static int port;
 
 	public static void mulai() {
 		Engine.Reset();
@@ -18,6 +23,11 @@ static class Dunia {
 		Engine.report = log.Add;
 		foreach (string f in Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories)) File.Delete(f);
 		programBaru();
+		TcpListener bebas = new TcpListener(IPAddress.Loopback, 0);
+		bebas.Start();
+		port = ((IPEndPoint)bebas.LocalEndpoint).Port;
+		bebas.Stop();
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
 		Katalog_Base.buildSaveStructure = true;
 		Katalog_Base.doUpdateNews = true;
 		Katalog_Base.newsUpdate = false;
@@ -33,6 +43,11 @@ static class Dunia {
 		foreach (Type t in new[] { typeof(SaveValue), typeof(GlobalInstance) }) {
 			t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		}
+	}
+
+	/// <summary>The catalog server's replacement, on the port the game's proxy setting names.</summary>
+	public static HttpListener server(string folder) {
+		return CatalogServer.mulai(folder, port);
 	}
 
 	/// <summary>The program started and run through both logos to the main menu.</summary>
