@@ -37,6 +37,8 @@ public class SpriteBase : MonoBehaviour {
 	public void PlayAnim(int index) { play(index >= 0 && index < animations.Length ? animations[index] : null); }
 	public void PlayAnim(string name) { play(animations.FirstOrDefault(a => a.name == name)); }
 	public void StopAnim() { playing = null; }
+	/// <summary>A copy starts with no delegates, as in Unity, which does not copy them.</summary>
+	internal virtual void dropDelegates() { animComplete = null; }
 
 	/// <summary>An animation that the sprite lacks completes at once.</summary>
 	private void play(Anim anim) {
@@ -64,6 +66,7 @@ public class UIButton : SpriteBase, IUIObject {
 	public void SetValueChangedDelegate(EZValueChangedDelegate del) { changed = del; }
 	public void RemoveValueChangedDelegate(EZValueChangedDelegate del) { changed -= del; }
 	internal void tap() { changed?.Invoke(this); }
+	internal override void dropDelegates() { base.dropDelegates(); changed = null; }
 }
 
 public class UIListButton : UIButton { }

@@ -179,6 +179,7 @@ namespace UnityEngine {
 				k.gameObject = g;
 				g.components.Add(k);
 				if (k is MonoBehaviour m) m.started = false;
+				if (k is SpriteBase sprite) sprite.dropDelegates();
 				if (k is Renderer r) r.material = new Material { mainTexture = r.material.mainTexture };
 				if (k is Transform t) {
 					g.transform = t;
