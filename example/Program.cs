@@ -18,6 +18,7 @@ static class Program {
 			} else if (kata[0] == "load") {
 				Application.LoadLevel(arg);
 				Engine.Step();
+				Engine.Step();
 			} else if (kata[0] == "click") {
 				UIButton b = Adegan.cari<UIButton>(arg);
 				if (b == null) Console.WriteLine("no control " + arg);
