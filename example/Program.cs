@@ -36,13 +36,15 @@ static class Program {
 		}
 	}
 
-	/// <summary>Path, position, hidden or not, frame, text, texture set or not.</summary>
+	/// <summary>Path, position, hidden or not, frame, text, volume, texture set or not.</summary>
 	static string tampil(GameObject g) {
 		string s = g.path + " " + g.transform.position;
 		SpriteBase sprite = g.GetComponent<SpriteBase>();
 		if (sprite) s += (sprite.hidden ? " hidden" : "") + " frame " + sprite.frame;
 		SpriteText text = g.GetComponent<SpriteText>();
 		if (text) s += (text.hidden ? " hidden" : "") + " text \"" + text.Text + "\"";
+		AudioSource audio = g.GetComponent<AudioSource>();
+		if (audio) s += " volume " + audio.volume;
 		Renderer r = g.GetComponent<Renderer>();
 		if (r && r.material.mainTexture) s += " texture";
 		return s;

@@ -131,7 +131,7 @@ namespace UnityEngine {
 		public int plays;
 		public void Play() {
 			plays++;
-			Engine.report("Play " + name + " volume " + volume);
+			Engine.report("Play " + name);
 		}
 	}
 }
