@@ -11,6 +11,10 @@ public class JebakanTest {
 		Adegan.pasang();
 		Application.LoadLevel(adegan);
 		Adegan.jalan(0.1f);
+		cariMain();
+	}
+
+	static void cariMain() {
 		main = GameObject.Find("Controller").GetComponent<Main_Script>();
 	}
 
@@ -37,7 +41,7 @@ public class JebakanTest {
 		Assert.True(SaveValue.Instance.ACHIEVEMENT[16]);
 		Assert.Equal(2, dimulai());
 
-		main = GameObject.Find("Controller").GetComponent<Main_Script>();
+		cariMain();
 		swine = main.swine;
 		pindahSwine(3, 2);
 		Adegan.jalan(3.5f);
@@ -56,7 +60,7 @@ public class JebakanTest {
 
 		Application.LoadLevel("PushTheBox - Game");
 		Adegan.jalan(0.1f);
-		main = GameObject.Find("Controller").GetComponent<Main_Script>();
+		cariMain();
 		UIButtonMaxi swine = main.swine;
 		pindahSwine(3, 5);
 		Adegan.jalan(0.5f);
