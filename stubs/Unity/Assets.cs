@@ -72,7 +72,7 @@ namespace UnityEngine {
 	/// <summary>Synchronous: done as soon as it is made. http(s) goes through HttpClient, so http_proxy applies.</summary>
 	public class WWW : IDisposable {
 		public string error;
-		public byte[] bytes = new byte[0];
+		internal byte[] bytes = new byte[0];
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture { get { return new Texture2D(bytes); } }
 

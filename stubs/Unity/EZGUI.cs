@@ -85,7 +85,6 @@ public class SpriteText : MonoBehaviour {
 public class UIScrollList : MonoBehaviour {
 	public Vector2 viewableArea = new Vector2(600, 400);
 	public bool touchScroll;
-	public float scrollPosition;
 
 	private Transform mover {
 		get {
@@ -107,7 +106,7 @@ public class UIScrollList : MonoBehaviour {
 		item.transform.parent = m;
 		item.transform.localPosition = new Vector3(0, -100 * (m.children.Count - 1), 0);
 	}
-	public void ScrollListTo(float pos) { scrollPosition = pos; }
+	public void ScrollListTo(float pos) { }
 }
 
 /// <summary>A changed value calls methodToInvoke on scriptWithMethodToInvoke by name.</summary>
