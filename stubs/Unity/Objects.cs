@@ -45,7 +45,6 @@ namespace UnityEngine {
 			if (inScene) Engine.objects.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool active { get { return activeSelf; } }
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); } }
 		public string path { get { return transform.parent is null ? name : transform.parent.gameObject.path + "/" + name; } }
