@@ -87,7 +87,7 @@ public class Katalog_Base : MonoBehaviour {
 	
 	public static bool isAnyNewsUpdate()
 	{
-		bool isUpdate = true;
+		bool isUpdate = false;
 		
 		if(Katalog_GameSaveLoad._StoreAppData == null)
 		{

@@ -18,16 +18,21 @@ static class Dunia {
 	static int port;
 
 	public static void mulai() {
-		Engine.Reset();
-		log.Clear();
-		Engine.report = log.Add;
 		foreach (string f in Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories)) File.Delete(f);
-		programBaru();
 		TcpListener bebas = new TcpListener(IPAddress.Loopback, 0);
 		bebas.Start();
 		port = ((IPEndPoint)bebas.LocalEndpoint).Port;
 		bebas.Stop();
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+		mulaiLagi();
+	}
+
+	/// <summary>The program started anew, its files kept.</summary>
+	public static void mulaiLagi() {
+		Engine.Reset();
+		log.Clear();
+		Engine.report = log.Add;
+		programBaru();
 		Katalog_Base.buildSaveStructure = true;
 		Katalog_Base.doUpdateNews = true;
 		Katalog_Base.newsUpdate = false;
@@ -48,6 +53,16 @@ static class Dunia {
 	/// <summary>The catalog server's replacement, on the port the game's proxy setting names.</summary>
 	public static HttpListener server(string folder) {
 		return CatalogServer.mulai(folder, port);
+	}
+
+	/// <summary>A copy of the sample folder for the server, with a file or more changed.</summary>
+	public static string salinan(string nama) {
+		string folder = Path.Combine(Path.GetTempPath(), nama);
+		foreach (string f in Directory.GetFiles(sample, "*", SearchOption.AllDirectories)) {
+			Directory.CreateDirectory(Path.GetDirectoryName(folder + f.Substring(sample.Length)));
+			File.Copy(f, folder + f.Substring(sample.Length), true);
+		}
+		return folder;
 	}
 
 	/// <summary>The program started and run through both logos to the main menu.</summary>

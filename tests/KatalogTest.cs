@@ -38,14 +38,20 @@ public class KatalogTest {
 		Assert.Equal(new[] { true, true }, ikon());
 	}
 
-	[Fact]
-	public void The_news_panel_shows_the_news_and_its_badge_goes_away() {
-		Dunia.mulai();
-		using (HttpListener s = Dunia.server(Dunia.sample)) {
+	/// <summary>Through both logos to the main menu, with the server on that folder.</summary>
+	static float lencanaMenu(string folder) {
+		using (HttpListener s = Dunia.server(folder)) {
 			Adegan.pasang();
 			Adegan.jalan(16);
 		}
-		Assert.Equal(799, Adegan.cari<UIButton>("newsUpdate").transform.position.z);
+		Assert.NotNull(Katalog_GameSaveLoad._StoreAppData);
+		return Adegan.cari<UIButton>("newsUpdate").transform.position.z;
+	}
+
+	[Fact]
+	public void The_news_panel_shows_the_news_and_its_badge_goes_away() {
+		Dunia.mulai();
+		Assert.Equal(799, lencanaMenu(Dunia.sample));
 
 		Dunia.klik("tombolNews");
 		Assert.Equal(261, Adegan.cari<UIButton>("tombolNews").transform.localPosition.y);
@@ -59,10 +65,17 @@ public class KatalogTest {
 		Dunia.klik("tombolNews");
 		Assert.Null(GameObject.Find("product_0"));
 		// The dates seen are kept: on the next start the badge stays away.
-		Katalog_Base.doUpdateNews = true;
-		Application.LoadLevel("Main - Screen");
-		Adegan.jalan(1);
-		Assert.Equal(1000, Adegan.cari<UIButton>("newsUpdate").transform.position.z);
+		Dunia.mulaiLagi();
+		Assert.Equal(1000, lencanaMenu(Dunia.sample));
+	}
+
+	[Fact]
+	public void Without_news_the_menu_shows_no_badge() {
+		string folder = Dunia.salinan("katalog-tanpa-berita");
+		string file = folder + "/v.2.0/productsPlayStore.txt";
+		File.WriteAllText(file, File.ReadAllText(file).Replace("<productNews>true", "<productNews>false"));
+		Dunia.mulai();
+		Assert.Equal(1000, lencanaMenu(folder));
 	}
 
 	[Fact]
@@ -81,11 +94,7 @@ public class KatalogTest {
 	[Fact]
 	public void An_icon_the_server_lacks_marks_the_items_still_loading_as_broken() {
 		Dunia.sampaiMenu();
-		string folder = Path.Combine(Path.GetTempPath(), "katalog-rusak");
-		foreach (string f in Directory.GetFiles(Dunia.sample, "*", SearchOption.AllDirectories)) {
-			Directory.CreateDirectory(Path.GetDirectoryName(folder + f.Substring(Dunia.sample.Length)));
-			File.Copy(f, folder + f.Substring(Dunia.sample.Length), true);
-		}
+		string folder = Dunia.salinan("katalog-rusak");
 		File.Delete(folder + "/Images/sheep.png");
 		using (HttpListener s = Dunia.server(folder)) {
 			Dunia.klik("more(Clone)", 3);
@@ -98,7 +107,9 @@ public class KatalogTest {
 	public void Without_the_server_the_catalog_says_so() {
 		Dunia.sampaiMenu();
 		Dunia.klik("more(Clone)", 3);
-		Assert.False(Adegan.cari<SpriteText>("ConnectionProblem").hidden);
+		SpriteText masalah = Adegan.cari<SpriteText>("ConnectionProblem");
+		Assert.False(masalah.hidden);
+		Assert.Equal("The game catalog could not be reached.", masalah.Text);
 		Assert.Null(GameObject.Find("product_0"));
 	}
 }

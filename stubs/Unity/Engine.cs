@@ -94,7 +94,7 @@ namespace UnityEngine {
 		/// <summary>Empties the world, as a new start of the program would.</summary>
 		public static void Reset() {
 			objects.Clear(); destroyQueue.Clear(); nextFrame.Clear(); timed.Clear(); endOfFrame.Clear();
-			invokes.Clear(); animations.Clear(); PlayerPrefs.values.Clear(); Resources.loaded.Clear();
+			invokes.Clear(); animations.Clear(); PlayerPrefs.values = null; Resources.loaded.Clear();
 			pendingLevel = null;
 			Application.loadedLevelName = "";
 			Time.timeScale = 1;

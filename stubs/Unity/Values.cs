@@ -1,6 +1,8 @@
 // Stand-in of Unity's value types and small static classes (vectors, colours, time, screen, logs).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine {
 
@@ -74,13 +76,21 @@ namespace UnityEngine {
 		public static void LogError(object message) { Engine.report("Error: " + message); }
 	}
 
-	/// <summary>Kept in memory only, as DESIGN.md allows.</summary>
+	/// <summary>Kept between runs in one file in persistentDataPath: read at first use, written at each SetString.</summary>
 	public static class PlayerPrefs {
-		internal static Dictionary<string, string> values = new Dictionary<string, string>();
-		public static void SetString(string key, string value) { values[key] = value; }
+		internal static Dictionary<string, string> values;
+		static readonly string file = Application.persistentDataPath + "/PlayerPrefs.json";
+
+		static Dictionary<string, string> all() {
+			return values ??= File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new Dictionary<string, string>();
+		}
+		public static void SetString(string key, string value) {
+			all()[key] = value;
+			File.WriteAllText(file, JsonSerializer.Serialize(values));
+		}
 		public static string GetString(string key, string defaultValue) {
 			string value;
-			return values.TryGetValue(key, out value) ? value : defaultValue;
+			return all().TryGetValue(key, out value) ? value : defaultValue;
 		}
 	}
 }
