@@ -98,7 +98,7 @@ public class JebakanTest {
 
 	[Fact]
 	public void In_the_level_editor_a_tap_removes_a_grid_piece_and_the_palette_makes_one() {
-		mainkan("PushTheBox - Editor");
+		mainkan("Level Editor");
 
 		Dunia.klik("duri", 0.1f);
 		Assert.Null(GameObject.Find("duri"));
