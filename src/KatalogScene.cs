@@ -146,9 +146,9 @@ public class KatalogScene : Katalog_Base
 			{
 				initPanelManager();
 			}
-			catch
+			catch(System.Exception e)
 			{
-				//bad code, sorry
+				Debug.LogError(e.ToString());
 			}
 			urut = 100;
 			break;

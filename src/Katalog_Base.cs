@@ -73,11 +73,14 @@ public class Katalog_Base : MonoBehaviour {
 		WWW www = new WWW(_Download_URL+_FileName);
 		yield return www;
 		
-		StreamWriter swriter = new StreamWriter(_FileLocation+"/"+_FileName);
-		swriter.Write(www.text);
-		swriter.Close();
-		
-		PlayerPrefs.SetString("_ProductFile_HashCode", newHashCode);
+		if(www.error == null)
+		{
+			StreamWriter swriter = new StreamWriter(_FileLocation+"/"+_FileName);
+			swriter.Write(www.text);
+			swriter.Close();
+			
+			PlayerPrefs.SetString("_ProductFile_HashCode", newHashCode);
+		}
 		
 
         //kita paksa buildSaveStructure = true karena kita tidak tau apakah ini
@@ -262,7 +265,7 @@ public class Katalog_Base : MonoBehaviour {
                 try
                 {
                     products[currentLoadPic].renderer.material.mainTexture = texDownload as Texture;
-                    judulGambar[currentLoadPic] = Katalog_GameSaveLoad._StoreAppData.productList[currentLoadPic].iconLink;
+                    judulGambar[currentLoadPic] = dataProducts[currentLoadPic].iconLink;
                 }
                 catch
                 {

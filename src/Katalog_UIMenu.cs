@@ -131,11 +131,11 @@ public class Katalog_UIMenu : MonoBehaviour {
 		yield return new WaitForEndOfFrame();
 		if(animLabel == "backgroundBlendIn")
 		{
-			FadeSprite.Do(background, EZAnimation.ANIM_MODE.By, new Color(1,1,1, curAlphaBlend), new Color(1,1,1, alphaBlended), EZAnimation.linear, delayBlendIn, 0, null, backgroundBlendInSelesai);
+			FadeSprite.Do(background, EZAnimation.ANIM_MODE.FromTo, new Color(1,1,1, curAlphaBlend), new Color(1,1,1, alphaBlended), EZAnimation.linear, delayBlendIn, 0, null, backgroundBlendInSelesai);
 		}
 		else if(animLabel == "backgroundBlendOut")
 		{
-			FadeSprite.Do(background, EZAnimation.ANIM_MODE.By, new Color(1,1,1, curAlphaBlend), new Color(1,1,1, 0), EZAnimation.linear, delayBlendOut, 0, null, backgroundBlendOutSelesai);
+			FadeSprite.Do(background, EZAnimation.ANIM_MODE.FromTo, new Color(1,1,1, curAlphaBlend), new Color(1,1,1, 0), EZAnimation.linear, delayBlendOut, 0, null, backgroundBlendOutSelesai);
 		}
 	}
 }

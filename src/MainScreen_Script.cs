@@ -250,6 +250,7 @@ public class MainScreen_Script : MonoBehaviour {
 			GlobalInstance.Instance.KLIKBUTTON.Play ();
 
 		exit.SetAnimCompleteDelegate (delayExit);
+		exit.PlayAnim(0);
 	}
 
 	void delayExit (SpriteBase spr)

@@ -106,6 +106,7 @@ public class killerObj_script : MonoBehaviour {
 					float xnya, ynya;
 					xnya = main.swine.transform.position.x;
 					ynya = main.swine.transform.position.y;
+					main.lose = true;
 					main.blhKlik = false;
 					main.blhGerak = false;
 					main.stopcek = true;

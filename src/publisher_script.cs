@@ -16,19 +16,20 @@ public class publisher_script : MonoBehaviour {
 	private float	fadeTime = 2.0f;
 	private float	waitingTime = 3.0f;
 
-	void Start () {
+	IEnumerator Start () {
 		WWW imageLoader;
 
 		if (Application.platform == RuntimePlatform.Android) {
 			imageLoader = new WWW("jar:file://" + Application.dataPath + "/StreamingAssets/LogoPublisher/logo_pellara.jpg"); //special case for OBB - app resides in jar file.
 		} else {
-			if (File.Exists("file://" + Application.dataPath + "/Raw/LogoPublisher/logo_pellara.jpg")){
+			if (File.Exists(Application.dataPath + "/Raw/LogoPublisher/logo_pellara.jpg")){
 				Debug.Log("file ditemukan");
 			}
 			imageLoader = new WWW("file://" + Application.dataPath + "/Raw/LogoPublisher/logo_pellara.jpg");
 		}
 		
-		// The texture is read straight away without waiting for the WWW to finish.
+		// The texture is read once the WWW has finished loading it.
+		yield return imageLoader;
 		getTexture = imageLoader.texture;
 
 		logoPublisher.renderer.material.mainTexture = getTexture;
@@ -42,6 +43,9 @@ public class publisher_script : MonoBehaviour {
 		// All four channels share one value, so alpha 0 is fully hidden and 1 fully shown.
 		GUI.color = new Color(alphaFadeValue, alphaFadeValue, alphaFadeValue, alphaFadeValue);
 		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), getTexture, ScaleMode.StretchToFill); //Draws image relative to display resolution.
+
+		// OnGUI runs for several events a frame; the sequence moves on at the repaint alone, once a frame.
+		if (Event.current.type != EventType.Repaint) return;
 
 		// Cases 5 and 100 are idle states, waiting for standby or FadeOut to move the sequence on.
 		switch (sequence)

@@ -89,6 +89,22 @@ public class KatalogTest {
 		Assert.Equal(File.ReadAllText(Dunia.sample + "/v.2.0/productsPlayStore.txt"), File.ReadAllText(Application.persistentDataPath + "/productsPlayStore.txt"));
 		Assert.Equal(4, Katalog_GameSaveLoad._StoreAppData.productList.Length);
 		Assert.False(Katalog_Base.buildSaveStructure);
+
+		// At the next start the server answers the check, then the file's download fails: the file kept is used.
+		string folder = Dunia.salinan("katalog-putus");
+		Dunia.mulaiLagi();
+		using (HttpListener s = Dunia.server(folder)) {
+			Adegan.pasang();
+			KatalogUpdate k = null;
+			while (k?.wwwReturnSQL == null) {
+				Engine.Step();
+				k = Adegan.cari<KatalogUpdate>("KatalogUpdate");
+			}
+			File.Delete(folder + "/v.2.0/productsPlayStore.txt");
+			Adegan.jalan(1);
+		}
+		Assert.Equal(File.ReadAllText(Dunia.sample + "/v.2.0/productsPlayStore.txt"), File.ReadAllText(Application.persistentDataPath + "/productsPlayStore.txt"));
+		Assert.Equal(4, Katalog_GameSaveLoad._StoreAppData.productList.Length);
 	}
 
 	[Fact]

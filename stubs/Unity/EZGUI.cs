@@ -139,7 +139,7 @@ public class UIManager {
 
 /// <summary>An animation over scaled time that runs after its delay, then calls its completion delegate.</summary>
 public abstract class EZAnimation {
-	public enum ANIM_MODE { To, By }
+	public enum ANIM_MODE { To, By, FromTo }
 	public delegate float Interpolator(float time, float start, float delta, float duration);
 	public delegate void CompletionDelegate(EZAnimation anim);
 

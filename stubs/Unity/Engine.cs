@@ -1,4 +1,5 @@
-// Stand-in of Unity's player loop: MonoBehaviour with Start/Update/OnGUI, coroutines, Invoke, and
+// Stand-in of Unity's player loop: MonoBehaviour with Start (a coroutine or not)/Update/OnGUI (once
+// for the layout event and once for the repaint, each frame), coroutines, Invoke, and
 // Engine, the one static world that the host steps frame by frame and loads scenes into.
 using System;
 using System.Collections;
@@ -34,7 +35,9 @@ namespace UnityEngine {
 			for (Type t = GetType(); t != null; t = t.BaseType) {
 				MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 				if (m == null) continue;
-				try { m.Invoke(this, null); } catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
+				try {
+					if (m.Invoke(this, null) is IEnumerator routine) StartCoroutine(routine);
+				} catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
 				return true;
 			}
 			return false;
@@ -106,11 +109,13 @@ namespace UnityEngine {
 			Time.deltaTime = frameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			List<MonoBehaviour> live = behaviours();
+			// A coroutine that yields during this frame goes on at the next one, as in Unity.
+			List<Coroutine> waited = nextFrame.ToList();
 			foreach (MonoBehaviour b in live) {
 				if (b && !b.started) { b.started = true; b.call("Start"); }
 			}
 			foreach (MonoBehaviour b in live) if (b && b.gameObject.activeInHierarchy) b.call("Update");
-			resume(nextFrame, c => true);
+			resume(nextFrame, waited.Contains);
 			resume(timed, c => Time.time >= c.until);
 			foreach (Invocation i in invokes.ToList()) {
 				if (!i.owner) { invokes.Remove(i); continue; }
@@ -119,7 +124,10 @@ namespace UnityEngine {
 				i.owner.call(i.method);
 			}
 			foreach (EZAnimation a in animations.ToList()) a.tick(Time.deltaTime);
-			foreach (MonoBehaviour b in behaviours()) if (b.started) b.call("OnGUI");
+			foreach (EventType type in new[] { EventType.Layout, EventType.Repaint }) {
+				Event.current = new Event { type = type };
+				foreach (MonoBehaviour b in behaviours()) if (b.started) b.call("OnGUI");
+			}
 			resume(endOfFrame, c => true);
 			foreach (Object o in destroyQueue.ToList()) destroy(o);
 			destroyQueue.Clear();

@@ -34,6 +34,13 @@ namespace UnityEngine {
 
 	public enum RuntimePlatform { LinuxPlayer, Android }
 	public enum ScaleMode { StretchToFill }
+	public enum EventType { Layout, Repaint }
+
+	/// <summary>The GUI event that OnGUI is called for.</summary>
+	public class Event {
+		public static Event current;
+		public EventType type;
+	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }
