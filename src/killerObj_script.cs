@@ -39,11 +39,11 @@ public class killerObj_script : MonoBehaviour {
 					// background offset added. For example, x + xLatarNow = 384 gives column 3.
 					// The row index, from y, is the first map index and the column, from x, is the
 					// second.
-					main.getKolom = (int) Mathf.Abs((gameObject.transform.position.y - main.yLatarNow)/128);
-					main.getBaris = (int) Mathf.Abs((gameObject.transform.position.x + main.xLatarNow)/128);
+					main.getBaris = (int) Mathf.Abs((gameObject.transform.position.y - main.yLatarNow)/128);
+					main.getKolom = (int) Mathf.Abs((gameObject.transform.position.x + main.xLatarNow)/128);
 					// The cell is cleared in both map and mapObj so the two grids stay in step.
-					main.map[main.getKolom,main.getBaris] = 0;
-					main.mapObj[main.getKolom,main.getBaris] = null;
+					main.map[main.getBaris,main.getKolom] = 0;
+					main.mapObj[main.getBaris,main.getKolom] = null;
 					
 					// The piece is dropped from every tracking list it may be in: thorns, fire and
 					// holes.
@@ -363,7 +363,6 @@ public class killerObj_script : MonoBehaviour {
 					}
 					// z is set to 750 before the melt animation plays.
 					main.mapObj[fireY,fireX].transform.position = new Vector3(xnya, ynya, 750);
-					arr = new UIButtonMaxi[2];
 					arr = main.mapObj[fireY,fireX].GetComponentsInChildren<UIButtonMaxi>();
 					// arr[1] is the second UIButtonMaxi found among the ice object's children, and
 					// it is hidden for the melt.
@@ -458,7 +457,6 @@ public class killerObj_script : MonoBehaviour {
 						main.mapObj[fireY,fireX].GetComponent<box_script>().animIce.End();
 					}
 					main.mapObj[fireY,fireX].transform.position = new Vector3(xnya, ynya, 750);
-					arr = new UIButtonMaxi[2];
 					arr = main.mapObj[fireY,fireX].GetComponentsInChildren<UIButtonMaxi>();
 					arr[1].Hide(true);
 					main.mapObj[fireY,fireX].GetComponent<UIButtonMaxi>().SetAnimCompleteDelegate(main.mapObj[fireY,fireX].GetComponent<box_script>().melted);
