@@ -151,17 +151,17 @@ public class Katalog_Base : MonoBehaviour {
 			string[] filesIcons = Directory.GetFiles(dirPath);
 			for(int i=0; i<filesIcons.Length; i++)
 			{
-				bool dataIconUsed = true;
+				bool dataIconUnused = true;
 				for(int j=0; j<Katalog_GameSaveLoad._StoreAppData.productList.Length; j++)
 				{
 					if(filesIcons[i].Substring((Application.persistentDataPath + "/images/").Length) == Katalog_GameSaveLoad._StoreAppData.productList[j].iconId)
 					{
-						dataIconUsed = false;
+						dataIconUnused = false;
 						break;
 					}
 				}
 				
-				if(dataIconUsed)
+				if(dataIconUnused)
 				{
 					File.Delete(filesIcons[i]);
 				}
@@ -221,7 +221,7 @@ public class Katalog_Base : MonoBehaviour {
 			WWW www = new WWW(imageURL);
 			yield return www;
 					
-			texDownload = www.texture as Texture2D;
+			texDownload = www.texture;
             
 			texDownload.Compress(true);
 			StartCoroutine( AssignDownloadPicToListItem() );
@@ -244,7 +244,7 @@ public class Katalog_Base : MonoBehaviour {
 		}
 		else
 		{
-			texDownload = www.texture as Texture2D;
+			texDownload = www.texture;
 			StartCoroutine( AssignDownloadPicToListItem() );
 		
 			www.Dispose();
@@ -264,7 +264,7 @@ public class Katalog_Base : MonoBehaviour {
             {
                 try
                 {
-                    products[currentLoadPic].renderer.material.mainTexture = texDownload as Texture;
+                    products[currentLoadPic].renderer.material.mainTexture = texDownload;
                     judulGambar[currentLoadPic] = dataProducts[currentLoadPic].iconLink;
                 }
                 catch
